@@ -108,6 +108,7 @@ namespace DorvaTor.ControlLib.BasicControl
 
         private void StartThread()
         {
+            if (!IsHandleCreated) CreateHandle();
             if (t == null)
             {
                 t = new System.Threading.Thread(new ThreadStart(ProgressGo));
