@@ -18,8 +18,12 @@ namespace Tests
     {
         static readonly BlockingCollection<Action> queue = new BlockingCollection<Action>();
 
+        /// <summary>Exceptions thrown in event handlers on the UI thread.</summary>
+        public static readonly System.Collections.Generic.List<Exception> Errors = new System.Collections.Generic.List<Exception>();
+
         static Ui()
         {
+            Application.ThreadException += (sender, e) => Errors.Add(e.Exception);
             Thread thread = new Thread(() => { foreach (Action action in queue.GetConsumingEnumerable()) action(); });
             thread.IsBackground = true;
             thread.SetApartmentState(ApartmentState.STA);

@@ -610,7 +610,7 @@ namespace GpsUhfDemo
                         {
                             this.Text = "ActiveModule:" + ((ActiveModule == ModuleType.GPS) ? "GPS" : "UHF");
                         };
-                    this.Invoke(updateControl);
+                    this.BeginInvoke(updateControl);
                 }
                 Thread.Sleep(500);
             }
