@@ -44,6 +44,7 @@ namespace Tests
                     Assert.NotEqual(Thread.CurrentThread.ManagedThreadId, workThread);
                     Assert.Equal(Thread.CurrentThread.ManagedThreadId, completeThread);
                     Assert.False(form.Visible);
+                    Ui.AssertCentred(form);
                 }
             });
         }
@@ -118,6 +119,7 @@ namespace Tests
                 Assert.Equal(DialogResult.No, box.ShowAsk("Delete?", "Confirm"));
                 Assert.Equal("Delete?", text);
                 Assert.Equal("Confirm", caption);
+                Ui.AssertCentred(box);
                 Assert.True(yes && no && !ok);
                 Assert.Equal(IconColor("Ask"), icon);
             });
@@ -196,17 +198,7 @@ namespace Tests
     {
         static void InForm(Action<Form, TextBoxEx> body)
         {
-            Ui.Run(() =>
-            {
-                Form form = new Form();
-                TextBoxEx box = new TextBoxEx();
-                form.Controls.Add(new TextBox());
-                form.Controls.Add(box);
-                form.Controls.Add(new TextBox());
-                form.Show();
-                box.Focus();
-                try { body(form, box); } finally { form.Close(); }
-            });
+            Ui.InForm(new TextBoxEx(), body);
         }
 
         [Fact]
@@ -305,16 +297,7 @@ namespace Tests
     {
         static void InForm(Action<Form, HexTextBox> body)
         {
-            Ui.Run(() =>
-            {
-                Form form = new Form();
-                HexTextBox box = new HexTextBox { InputType = InputTypeEnums.Hexadecimal };
-                form.Controls.Add(box);
-                form.Controls.Add(new TextBox());
-                form.Show();
-                box.Focus();
-                try { body(form, box); } finally { form.Close(); }
-            });
+            Ui.InForm(new HexTextBox { InputType = InputTypeEnums.Hexadecimal }, body);
         }
 
         [Fact]
@@ -348,10 +331,10 @@ namespace Tests
             InForm((form, box) =>
             {
                 Ui.Type(box, "ABC");
-                form.Controls[1].Focus();
+                form.Controls[0].Focus();
                 Assert.Equal("AB C0", box.Text);
                 box.Focus();
-                form.Controls[1].Focus();
+                form.Controls[0].Focus();
                 Assert.Equal("AB C0", box.Text);
             });
         }

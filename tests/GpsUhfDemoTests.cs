@@ -240,11 +240,9 @@ namespace Tests
                 Assert.True(Ui.PumpUntil(() => Ui.Find<ListView>(form, "listViewRecords").Items.Count == 2, 3000));
                 Click(form, "btnGet");
                 Ui.Pump(600);
-                int errors = Ui.Errors.Count;
                 form.Close();
                 Ui.Pump(1500);
                 Assert.True(form.IsDisposed);
-                Assert.Equal(errors, Ui.Errors.Count);
             });
         }
     }

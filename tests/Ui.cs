@@ -18,7 +18,7 @@ namespace Tests
     {
         static readonly BlockingCollection<Action> queue = new BlockingCollection<Action>();
 
-        /// <summary>Exceptions thrown in event handlers on the UI thread.</summary>
+        /// <summary>Exceptions thrown in event handlers on the UI thread; Run fails the test on any.</summary>
         public static readonly System.Collections.Generic.List<Exception> Errors = new System.Collections.Generic.List<Exception>();
 
         static Ui()
@@ -34,7 +34,13 @@ namespace Tests
         {
             Exception error = null;
             ManualResetEvent done = new ManualResetEvent(false);
-            queue.Add(() => { try { body(); } catch (Exception e) { error = e; } done.Set(); });
+            queue.Add(() =>
+            {
+                int errors = Errors.Count;
+                try { body(); } catch (Exception e) { error = e; }
+                if (error == null && Errors.Count > errors) error = Errors[errors];
+                done.Set();
+            });
             done.WaitOne();
             if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
         }
@@ -81,6 +87,27 @@ namespace Tests
         {
             Message message = Message.Create(control.Handle, msg, (IntPtr)wParam, IntPtr.Zero);
             typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { message });
+        }
+
+        /// <summary>Shows a form holding the control between two plain text boxes, focuses it, runs the body and closes the form.</summary>
+        public static void InForm<T>(T control, Action<Form, T> body) where T : Control
+        {
+            Run(() =>
+            {
+                Form form = new Form();
+                form.Controls.Add(new TextBox());
+                form.Controls.Add(control);
+                form.Controls.Add(new TextBox());
+                form.Show();
+                control.Focus();
+                try { body(form, control); } finally { form.Close(); }
+            });
+        }
+
+        public static void AssertCentred(Form form)
+        {
+            System.Drawing.Rectangle area = Screen.PrimaryScreen.WorkingArea;
+            Assert.Equal(new System.Drawing.Point(area.Left + (area.Width - form.Width) / 2, area.Top + (area.Height - form.Height) / 2), form.Location);
         }
 
         public static T Find<T>(Control parent, string name) where T : Control
