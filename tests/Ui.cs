@@ -41,7 +41,7 @@ namespace Tests
                 if (error == null && Errors.Count > errors) error = Errors[errors];
                 done.Set();
             });
-            done.WaitOne();
+            Assert.True(done.WaitOne(60000), "the UI thread hung");
             if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
         }
 
