@@ -39,14 +39,15 @@ namespace AgpsServer
 
         private static void Answer(NetworkStream stream)
         {
-            StringBuilder line = new StringBuilder();
+            StringBuilder received = new StringBuilder();
             int b;
             while ((b = stream.ReadByte()) >= 0 && b != '\n')
-                line.Append((char)b);
-            Console.WriteLine("Request: {0}", line.ToString().Trim());
+                received.Append((char)b);
+            string line = received.ToString().Trim();
+            Console.WriteLine("Request: {0}", line);
 
             Dictionary<string, string> fields = new Dictionary<string, string>();
-            foreach (string pair in line.ToString().Trim().Split(';'))
+            foreach (string pair in line.Split(';'))
             {
                 int eq = pair.IndexOf('=');
                 if (eq > 0)
