@@ -157,11 +157,12 @@ namespace Tests
             Ui.Run(() =>
             {
                 MessageBoxEx box = MessageBoxEx.Instance;
-                Ui.After(300, () => Ui.Key(box, 13));
+                // Keys go where the window system sends them: to the focused button.
+                Ui.After(300, () => Ui.Key(box.ActiveControl, 13));
                 Assert.Equal(DialogResult.Yes, box.ShowAsk("Go on?"));
-                Ui.After(300, () => Ui.Key(box, 8));
+                Ui.After(300, () => Ui.Key(box.ActiveControl, 8));
                 Assert.Equal(DialogResult.No, box.ShowAsk("Go on?"));
-                Ui.After(300, () => Ui.Key(box, 13));
+                Ui.After(300, () => Ui.Key(box.ActiveControl, 13));
                 Assert.Equal(DialogResult.OK, box.Show("Done"));
             });
         }

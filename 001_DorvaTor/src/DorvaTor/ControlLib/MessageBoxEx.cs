@@ -125,6 +125,7 @@ namespace DorvaTor.ControlLib
             this.BackColor = System.Drawing.Color.White;
             this.ClientSize = new System.Drawing.Size(198, 94);
             this.ControlBox = false;
+            this.KeyPreview = true;
             this.Controls.Add(this.btnOK);
             this.Controls.Add(this.btnNo);
             this.Controls.Add(this.btnYes);
