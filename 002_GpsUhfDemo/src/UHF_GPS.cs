@@ -282,6 +282,8 @@ namespace GpsUhfDemo
         /// </summary>
         private void UpdateControl(TagRead ent)
         {
+            if (thrReceiveUii == null)
+                return; // posted before Stop aborted the reader
             bool hasExist = false;
             foreach (ListViewItem item in listViewRecords.Items)
             {
