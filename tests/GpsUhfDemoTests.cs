@@ -130,7 +130,7 @@ namespace Tests
                 Click(form, "btnRead");
                 Assert.True(Ui.PumpUntil(() => list.Items.Count == 2, 3000));
                 Click(form, "btnStopUHF");
-                Ui.Pump(100); // an update the reader posted before Stop may still land
+                Ui.Pump(100); // an update the reader posted before Stop runs now and must change nothing
                 string count = list.Items[0].SubItems[2].Text;
                 Ui.Pump(300);
                 Assert.Equal(count, list.Items[0].SubItems[2].Text);
