@@ -283,11 +283,11 @@ namespace Tests
 
                 box.InputType = InputTypeEnum.Integer;
                 box.Text = "12";
-                Ui.Key(box, 42);
+                Ui.Key(box, 106, '*');
                 Assert.Equal("12", box.Text);
                 box.InputType = InputTypeEnum.Decimal;
-                Ui.Key(box, 42);
-                Ui.Key(box, 42);
+                Ui.Key(box, 106, '*');
+                Ui.Key(box, 106, '*');
                 Assert.Equal("12.", box.Text);
                 Assert.Equal(3, box.SelectionStart);
             });
@@ -323,6 +323,15 @@ namespace Tests
                 Ui.Key(box, 8, '\b');
                 Ui.Key(box, 8, '\b');
                 Assert.Equal("", box.Text);
+
+                // At the start nothing goes; after the first group, the group and its space go.
+                Ui.Type(box, "ABCDEF");
+                box.Select(0, 0);
+                Ui.Key(box, 8, '\b');
+                Assert.Equal("AB CD EF", box.Text);
+                box.Select(2, 0);
+                Ui.Key(box, 8, '\b');
+                Assert.Equal("CD EF", box.Text);
             });
         }
 

@@ -63,7 +63,8 @@ namespace SerialTest.DefineControl
                         else
                         {
                             // Caret after a group's second digit such as 5: in "AB CD" this
-                            // selects " CD", so Backspace leaves "AB".
+                            // selects " CD", so Backspace leaves "AB". After the first group, at 2,
+                            // "AB " is selected, so Backspace leaves "CD".
                             if ((this.SelectionStart + 1) % 3 == 0)//如SelectionStart 方法返回2，则这时的位置为"a(1.) $b(2.) c"可以替换内容的位置
                             {
 
@@ -74,18 +75,18 @@ namespace SerialTest.DefineControl
                                     this.Text = "";//当为首位时
                                 }
                                 else
-                                    this.Select(this.SelectionStart - 3, 3);
+                                    this.Select(Math.Max(this.SelectionStart - 3, 0), 3);
                                 e.Handled = false;
                             }
                             // Caret at a group start such as 3: in "AB CD" this selects "AB ", so
-                            // Backspace leaves "CD".
+                            // Backspace leaves "CD". At 0 there is nothing before the caret.
                             if (this.SelectionStart % 3 == 0)//如SelectionStart 方法返回3，则这时的位置为"a $(1.)b (2.)c"可以替换内容的位置
                             {
                                 if ((this.Text.Length) <= 3)
                                 {
                                     this.Text = "";//当为首位时
                                 }
-                                else
+                                else if (this.SelectionStart > 0)
                                     this.Select(this.SelectionStart - 3, 3);
                                 e.Handled = false;
                             }
@@ -111,7 +112,7 @@ namespace SerialTest.DefineControl
                         string[] parts = this.Text.Split(' ');
                         // A half-typed last group is padded with a zero, so "AB C" becomes "AB
                         // C0".
-                        if (parts[parts.Length - 1].Length != 2)
+                        if (parts[parts.Length - 1].Length == 1)
                         {
                             this.Text += "0";
                         }

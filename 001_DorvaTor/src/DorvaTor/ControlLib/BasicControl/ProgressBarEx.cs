@@ -85,7 +85,7 @@ namespace DorvaTor.ControlLib.BasicControl
                             // The block moves 3 px per 40 ms tick, about 75 px per second. Once it
                             // reaches the right edge, handler2 puts it back at the start.
                             pictureBox1.Left += 3;
-                            if (pictureBox1.Left >= this.Right)
+                            if (pictureBox1.Left >= this.Width)
                                 go = false;
                         };
                     // BeginInvoke posts the update to the UI thread without waiting, so the loop's
@@ -97,7 +97,7 @@ namespace DorvaTor.ControlLib.BasicControl
                     if (handler2 == null)
                         handler2 = delegate
                         {
-                            pictureBox1.Left = this.Left;
+                            pictureBox1.Left = 0;
                             go = true;
                         };
                     BeginInvoke(handler2);
@@ -115,7 +115,7 @@ namespace DorvaTor.ControlLib.BasicControl
                 t.IsBackground = true;
                 t.Start();
             }
-            else
+            else if (!t.IsAlive)
             {
                 t.Start();
             }
@@ -154,7 +154,7 @@ namespace DorvaTor.ControlLib.BasicControl
                     // block and stops the thread.
                     if (value)
                     {
-                        pictureBox1.Left = this.Left;
+                        pictureBox1.Left = 0;
                         pictureBox1.Visible = true;
                         StartThread();
                     }
@@ -183,7 +183,7 @@ namespace DorvaTor.ControlLib.BasicControl
                 {
                     if (value)
                     {
-                        pictureBox1.Left = this.Left;
+                        pictureBox1.Left = 0;
                         // The block may have been hidden by Enabled being set to false, so showing
                         // the bar brings it back.
                         if (!pictureBox1.Visible)

@@ -88,9 +88,9 @@ namespace DorvaTor.ControlLib.BasicControl
                 case 40:    // ↓ 
                     this.Parent.SelectNextControl(this, true, true, false, true);
                     break;
-                // Key 42 appends a decimal point at the end, only in Decimal mode and at most
-                // once, and puts the caret after it.
-                case 42:    //*
+                // The * key (106) appends a decimal point at the end, only in Decimal mode and at
+                // most once, and puts the caret after it.
+                case 106:    //*
                     if (this.inputType == InputTypeEnum.Decimal)//小数
                     {
                         if (this.Text.IndexOf(".") < 0)//未打小数点
