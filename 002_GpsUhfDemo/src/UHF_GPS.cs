@@ -320,6 +320,8 @@ namespace GpsUhfDemo
                 // Timers are stopped first, so no tick touches a device while it is being closed.
                 timer1.Enabled = timerShowData.Enabled = timerTcp.Enabled = false;
 
+                // The receive thread is stopped before the reader is closed and freed.
+                btnStopUHF_Click(null, null);
                 UHF.UHF.UHFCloseAndDisconnect();
                 UHF.UHF.UHFFree();
 
@@ -336,6 +338,9 @@ namespace GpsUhfDemo
 
                     timerShowData.Enabled = false;
                     timerShowData.Dispose();
+
+                    if (MySocket != null)
+                        MySocket.Close();
                 }
                 catch (Exception ex)
                 {
@@ -450,6 +455,8 @@ namespace GpsUhfDemo
                     {
                         myIP = IPAddress.Parse(ip_str);
                         MyServer = new IPEndPoint(myIP, port);
+                        if (MySocket != null)
+                            MySocket.Close(); // the previous run's connection
                         MySocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 
                         MySocket.Connect(MyServer);
