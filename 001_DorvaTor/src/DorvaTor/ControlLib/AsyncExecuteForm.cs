@@ -321,9 +321,9 @@ namespace DorvaTor.ControlLib
         protected override void OnKeyDown(KeyEventArgs e)
         {
             base.OnKeyDown(e);
-            switch (e.KeyValue)
+            switch (e.KeyCode)
             {
-                case 13://确认
+                case Keys.Enter://确认
                     // Enter only closes the form after a failure, when the OK button has been made
                     // visible.
                     if (btnOK.Visible)

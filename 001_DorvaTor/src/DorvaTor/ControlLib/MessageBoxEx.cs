@@ -324,10 +324,9 @@ namespace DorvaTor.ControlLib
         protected override void OnKeyDown(KeyEventArgs e)
         {
             base.OnKeyDown(e);
-            // These are raw key codes: 13 is Enter and 8 is Backspace.
-            switch (e.KeyValue)
+            switch (e.KeyCode)
             {
-                case 13://确认
+                case Keys.Enter://确认
                     // Enter means OK when the single-button layout is shown, otherwise Yes.
                     if (btnOK.Visible)
                     {
@@ -336,7 +335,7 @@ namespace DorvaTor.ControlLib
                     }
                     btnYes_Click(null, null);
                     break;
-                case 8://取消
+                case Keys.Back://取消
                     btnNo_Click(null, null);
                     break;
             }

@@ -36,9 +36,7 @@ namespace SerialTest.DefineControl
                 // The text is kept as two-digit groups separated by single spaces, as in "AB CD
                 // EF", so every third character is a space.
                 case InputTypeEnums.Hexadecimal:
-                    bool flag = false;
-                    flag = IsHexChar(e.KeyChar);
-                    if (flag)
+                    if (IsHexChar(e.KeyChar))
                     {
                         // The space is added before the typed digit lands. With "AB" (length 2),
                         // 2+1 divides by 3, so the text becomes "AB " and the digit goes after it.

@@ -69,8 +69,8 @@ namespace DorvaTor.ControlLib.BasicControl
         /// </summary>
         private void ProgressGo()
         {
-            ChangeProgressHandler handler1 = null;
-            ChangeProgressHandler handler2 = null;
+            ChangeProgressHandler moveBlock = null;
+            ChangeProgressHandler restartBlock = null;
             // Endless loop: the thread ends only through StopThread's Abort, or with the process
             // because it is a background thread.
             while (true)
@@ -79,28 +79,28 @@ namespace DorvaTor.ControlLib.BasicControl
                 if (go)
                 {
                     // Each delegate is created once and reused on every tick.
-                    if (handler1 == null)
-                        handler1 = delegate
+                    if (moveBlock == null)
+                        moveBlock = delegate
                         {
                             // The block moves 3 px per 40 ms tick, about 75 px per second. Once it
-                            // reaches the right edge, handler2 puts it back at the start.
+                            // reaches the right edge, restartBlock puts it back at the start.
                             pictureBox1.Left += 3;
                             if (pictureBox1.Left >= this.Width)
                                 go = false;
                         };
                     // BeginInvoke posts the update to the UI thread without waiting, so the loop's
                     // timing does not depend on the UI thread.
-                    BeginInvoke(handler1);
+                    BeginInvoke(moveBlock);
                 }
                 else
                 {
-                    if (handler2 == null)
-                        handler2 = delegate
+                    if (restartBlock == null)
+                        restartBlock = delegate
                         {
                             pictureBox1.Left = 0;
                             go = true;
                         };
-                    BeginInvoke(handler2);
+                    BeginInvoke(restartBlock);
                 }
                 Thread.Sleep(40);
             }

@@ -73,24 +73,23 @@ namespace DorvaTor.ControlLib.BasicControl
         protected override void OnKeyDown(KeyEventArgs e)
         {
             base.OnKeyDown(e);
-            switch (e.KeyValue)
+            switch (e.KeyCode)
             {
-                // Raw key codes: 38 (Up) and 40 (Down) move focus to the previous or next tab-stop
-                // control in the parent, wrapping around. Parent is used without a check, so it
-                // must be set.
-                case 38:    // ↑  
+                // Up and Down move focus to the previous or next tab-stop control in the parent,
+                // wrapping around. Parent is used without a check, so it must be set.
+                case Keys.Up:    // ↑  
                     this.Parent.SelectNextControl(this, false, true, false, true);
                     break;
-                case 13:    //回车
+                case Keys.Enter:    //回车
                     if (KeyDownEnter != null)
                         KeyDownEnter(this, e);
                     break;
-                case 40:    // ↓ 
+                case Keys.Down:    // ↓ 
                     this.Parent.SelectNextControl(this, true, true, false, true);
                     break;
-                // The * key (106) appends a decimal point at the end, only in Decimal mode and at
-                // most once, and puts the caret after it.
-                case 106:    //*
+                // The * key appends a decimal point at the end, only in Decimal mode and at most
+                // once, and puts the caret after it.
+                case Keys.Multiply:    //*
                     if (this.inputType == InputTypeEnum.Decimal)//小数
                     {
                         if (this.Text.IndexOf(".") < 0)//未打小数点

@@ -14,7 +14,7 @@ namespace DorvaTor.ControlLib.Win32
         /// 根据窗口标题或窗口类名查找窗口，如果没有找到返回0
         /// </summary>
         [DllImport("coredll.dll")]
-        internal extern static int FindWindow(string lpWindowName, string lpClassName);
+        internal extern static int FindWindow(string lpClassName, string lpWindowName);
 
         /// <summary>
         /// 根据窗口句柄设置窗口显示类型
@@ -31,9 +31,9 @@ namespace DorvaTor.ControlLib.Win32
         {
             // FindWindow returns 0 when no window matches. In that case nothing is shown or
             // hidden, so on a device without this taskbar the call does nothing.
-            int nPad = FindWindow("HHTaskBar", null);
-            if (nPad != 0)
-                ShowWindow(nPad, visible ? SW_SHOW : SW_HIDE);
+            int hwnd = FindWindow("HHTaskBar", null);
+            if (hwnd != 0)
+                ShowWindow(hwnd, visible ? SW_SHOW : SW_HIDE);
         }
     }
 }
