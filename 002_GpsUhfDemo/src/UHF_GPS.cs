@@ -173,7 +173,7 @@ namespace GpsUhfDemo
             // This is the start point of the time to first fix.
             beginTime = Environment.TickCount;
 
-            textBoxBeginTime.Text = Convert.ToString(DateTime.Now.TimeOfDay.ToString());
+            textBoxBeginTime.Text = DateTime.Now.TimeOfDay.ToString();
             textBoxAccess.Text = string.Empty;
             textBoxSpend.Text = string.Empty;
             timerShowData.Enabled = true;
@@ -418,7 +418,7 @@ namespace GpsUhfDemo
                 if (gpsData.lati != 0 && gpsData.longi != 0)
                 {
                     //记录该时间为获取到经纬度的时间
-                    textBoxAccess.Text = Convert.ToString(DateTime.Now.TimeOfDay.ToString());
+                    textBoxAccess.Text = DateTime.Now.TimeOfDay.ToString();
                     endTime = Environment.TickCount;//记录获取到定位的时间
 
                     // TickCount is in milliseconds and the division truncates, so a begin of 10000
@@ -502,8 +502,7 @@ namespace GpsUhfDemo
                         if (dataRecStr.Contains("application/ubx"))
                         {
                             arrSend = data_Recs.ToArray();
-                            bool result = SendData(arrSend);
-
+                            SendData(arrSend);
                         }
                     }
                 }
@@ -532,11 +531,11 @@ namespace GpsUhfDemo
         /// Returns the first resolved address, or an empty string on any failure, which stops
         /// timer1.
         /// </summary>
-        private string getServerIP(string url)
+        private string getServerIP(string hostName)
         {
             try
             {
-                IPHostEntry ipHostEntry = Dns.GetHostEntry(url);
+                IPHostEntry ipHostEntry = Dns.GetHostEntry(hostName);
                 return ipHostEntry.AddressList[0].ToString();
             }
             catch (Exception ex)
